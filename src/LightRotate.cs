@@ -16,9 +16,10 @@ public class LightRotate : MonoBehaviour {
 	
 	float angleVelocity = 8;
 	
-	// Use this for initialization
-	void Start () 
+	// Runs the whole sequence each time the panel is shown
+	void OnEnable () 
 	{
+		timeStartRotate=0;
 		SGUtil.DoTween("Scale_L",this.gameObject,this.gameObject);
 	}
 	// Update is called once per frame

@@ -823,6 +823,11 @@ public class MachineComponent : MonoBehaviour
         {
             return;
         }
+        if (!freeSpinMode)
+        {
+            SingletonMono<SGPlayerProfile>.instance.gold -= (float)needGolds;
+            SingletonMono<SGPlayerProfile>.instance.xp += (int)needGolds;
+        }
 
         if (freeSpinAmount > 0)
         {
@@ -901,6 +906,7 @@ public class MachineComponent : MonoBehaviour
     void OnBtnLineClick(GameObject go)
     {
         Debug.Log("on bet line click " + go.name);
+        OnBet(int.Parse(go.name));
     }
     #endregion
 }

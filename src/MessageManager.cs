@@ -150,6 +150,7 @@ public class MessageManager {
 	
 	public static void SendMessageAsync (RequestParams request, int timeout, Type resultType, Action<object> messageCallback)
 	{
+		messageProcess.CreateMessageUnit(Encode(request, networkConfig.UseEncryptMessage, networkConfig.EncryptKey, networkConfig.EncryptIV), timeout, resultType, messageCallback);
 	}
 	
 	

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 
 public class SGProfileGroup
@@ -231,4 +232,140 @@ public class SGGiftDataInfo
 
 
 
+}
+
+/// <summary>
+/// The player's profile, kept across scenes and saved in PlayerPrefs under the SGProfileProperty
+/// keys. A change of gold, diamond, level or xp raises onChangeProperties.
+/// </summary>
+public class SGPlayerProfile : SingletonMono<SGPlayerProfile>
+{
+    private const float START_GOLD = 20000;
+    private const string LAST_SHARE_FACEBOOK = "lastShareFacebook";
+
+    public string id;
+    public int totalFreeGiftSpin;
+    public double stat_nextTimeCollectBonus;
+    public double stat_nextTimeRanking;
+    public SGUserAllGiftData sgUserAllGiftData = new SGUserAllGiftData();
+    public Action<bool> onChangeProperties;
+
+    private float mGold;
+    private float mDiamond;
+    private int mLevel = 1;
+    private int mXP;
+
+    public float gold { get { return mGold; } set { mGold = value; Changed(); } }
+    public float diamond { get { return mDiamond; } set { mDiamond = value; Changed(); } }
+    public int level { get { return mLevel; } set { mLevel = value; Changed(); } }
+
+    /// <summary>
+    /// Total xp; the level rises while the xp reaches the next level's xp.
+    /// </summary>
+    public int xp
+    {
+        get { return mXP; }
+        set
+        {
+            mXP = value;
+            while (ConfigManager.configLevel != null && mXP >= ConfigManager.configLevel.GetXPByLevel(mLevel + 1))
+            {
+                mLevel++;
+            }
+            Changed();
+        }
+    }
+
+    void Awake()
+    {
+        if (!PlayerPrefs.HasKey(SGProfileProperty.ID))
+        {
+            id = SystemInfo.deviceUniqueIdentifier;
+            mGold = START_GOLD;
+            ForceSave();
+            return;
+        }
+        id = PlayerPrefs.GetString(SGProfileProperty.ID);
+        mGold = float.Parse(PlayerPrefs.GetString(SGProfileProperty.GOLD), CultureInfo.InvariantCulture);
+        mDiamond = float.Parse(PlayerPrefs.GetString(SGProfileProperty.DIAMOND), CultureInfo.InvariantCulture);
+        mLevel = int.Parse(PlayerPrefs.GetString(SGProfileProperty.LEVEL));
+        mXP = int.Parse(PlayerPrefs.GetString(SGProfileProperty.XP));
+    }
+
+    private void Changed()
+    {
+        if (onChangeProperties != null)
+        {
+            onChangeProperties(true);
+        }
+    }
+
+    public void ForceSave()
+    {
+        PlayerPrefs.SetString(SGProfileProperty.ID, id);
+        PlayerPrefs.SetString(SGProfileProperty.GOLD, mGold.ToString(CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString(SGProfileProperty.DIAMOND, mDiamond.ToString(CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString(SGProfileProperty.LEVEL, mLevel.ToString());
+        PlayerPrefs.SetString(SGProfileProperty.XP, mXP.ToString());
+    }
+
+    /// <summary>
+    /// Sharing is allowed once a day.
+    /// </summary>
+    public bool GetAllowShareFacebook()
+    {
+        return PlayerPrefs.GetString(LAST_SHARE_FACEBOOK) != DateTime.Today.ToString("yyyy-MM-dd");
+    }
+
+    public void SetShareFacebook()
+    {
+        PlayerPrefs.SetString(LAST_SHARE_FACEBOOK, DateTime.Today.ToString("yyyy-MM-dd"));
+    }
+
+    /// <summary>
+    /// The player's own info, saved under SGProfileProperty.NAME on first use.
+    /// </summary>
+    public SGPlayerInfo GetSGPlayerInfoMe()
+    {
+        SGPlayerInfo me = SGPlayerInfo.GetFromPref(SGProfileProperty.NAME);
+        if (me == null)
+        {
+            me = new SGPlayerInfo(0, "Slot Player", string.Empty, mLevel, 0);
+            me.SaveToPref(SGProfileProperty.NAME);
+        }
+        return me;
+    }
+
+    public void ResetFreeSpin()
+    {
+        totalFreeGiftSpin = 0;
+    }
+
+    /// <summary>
+    /// Takes the fields that the server's user data holds.
+    /// </summary>
+    public void setupUserDataStart(JSONObject data)
+    {
+        if (data["id"].GetStr() != null)
+        {
+            id = data["id"].GetStr();
+        }
+        if (data["gold"].ToString() != "null")
+        {
+            gold = data["gold"].GetInt();
+        }
+        if (data["diamon"].ToString() != "null")
+        {
+            diamond = data["diamon"].GetInt();
+        }
+        if (data["level"].ToString() != "null")
+        {
+            level = data["level"].GetInt();
+        }
+        if (data["exp"].ToString() != "null")
+        {
+            xp = data["exp"].GetInt();
+        }
+        ForceSave();
+    }
 }

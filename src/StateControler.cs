@@ -47,6 +47,7 @@ public class StateControler : MonoBehaviour {
         if (record != null)
         {
             Debug.Log(SGPlayerController.instance.CurrentScene);
+            SGPlayerController.instance.SetInitObjectForMainGame();
             string pathLine = record.pathMachine + record.nameLine;
             // The line prefab is built before the machine, because its children are gathered into
             // the machine below.

@@ -26,6 +26,11 @@ public class UIInboxMessageHandler : UIBaseDialogHandler
 	
 	private Dictionary<string,Texture2D> saveAvatar = new Dictionary<string, Texture2D> ();
 		
+	void Awake()
+	{
+		init();
+	}
+	
 	void Start()
 	{
 		scrollBar.scrollValue = 0;

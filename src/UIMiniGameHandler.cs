@@ -170,6 +170,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
         ConfigBonusPayoutRecord configElement = null;
         if (bounusCount>1)
             configElement = ConfigManager.configBonusPayout.GetWinBonus(SingletonMono<SGPlayerController>.instance.CurrentScene, bounusCount);
+        MiniGameGift.configElement = configElement;
         
         randomGilf(); // Random Gift va dua data vao UI
 

@@ -1,0 +1,10 @@
+namespace SG.MessageBox
+{
+    public enum DialogResult
+    {
+        None,
+        OK,
+        Yes,
+        No
+    }
+}

@@ -1,0 +1,8 @@
+namespace SG.MessageBox
+{
+    public enum MessageBoxButtons
+    {
+        OK,
+        YesNo
+    }
+}

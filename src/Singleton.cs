@@ -1,0 +1,19 @@
+/// <summary>
+/// A plain class with one shared instance, made on first use.
+/// </summary>
+public class Singleton<T> where T : class, new()
+{
+    static T mInstance;
+
+    public static T instance
+    {
+        get
+        {
+            if (mInstance == null)
+            {
+                mInstance = new T();
+            }
+            return mInstance;
+        }
+    }
+}

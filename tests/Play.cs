@@ -1,0 +1,64 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Example;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>Starts the game as the host does and plays it: clicks, frames, what the screen shows.</summary>
+    static class Play
+    {
+        public static void Start(string scene, int seed = 1, string server = Host.DefaultServer, bool facebook = false)
+        {
+            Engine.Reset();
+            if ((object)MessageManager.messageProcess != null) MessageManager.messageProcess.ClearAllMessage();
+            FacebookAndroid.logout();
+            Host.Start(scene, server, seed, facebook);
+            Engine.Run(1f);
+        }
+
+        public static SGPlayerProfile Profile { get { return SGPlayerProfile.instance; } }
+        public static GameUIComponent GameUI { get { return Framework.BaseSingleton<UIManager>.Instance.gameUI; } }
+        public static MachineComponent Machine { get { return Framework.BaseSingleton<UIManager>.Instance.machineCom; } }
+
+        public static GameObject Find(string path) { return Host.Find(path)[0]; }
+        public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+        public static string SpriteOf(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
+        public static bool Active(string path) { return Host.Find(path).Count > 0 && Find(path).activeInHierarchy; }
+
+        public static void Click(string path)
+        {
+            Assert.Null(Host.Click(path));
+            Engine.Frame();
+        }
+
+        /// <summary>Runs frames (giving background network answers real time) until done, or fails.</summary>
+        public static void RunUntil(Func<bool> done, float seconds = 10f)
+        {
+            for (float t = 0; t < seconds && !done(); t += Time.deltaTime)
+            {
+                Engine.Frame();
+                Thread.Sleep(2);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>A stand-in game server on a free port.</summary>
+        public static StandInServer Server(double gold = 20000, double diamond = 0)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            StandInServer server = new StandInServer(port, gold, diamond);
+            server.Start();
+            return server;
+        }
+    }
+}
