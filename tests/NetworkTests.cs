@@ -31,13 +31,13 @@ namespace Tests
                 Seen(server, "friend-1");
                 Play.Start(SGScenes.MainMenu, server: server.Url);
                 Engine.PressGuiButton("Login");
-                Play.RunUntil(() => Play.Active("ConnectOK"));
+                Play.Answered(() => Play.Active("ConnectOK"));
                 Assert.Equal("Friends: friend-1", Play.Text("Friends"));
 
                 Engine.TypeGuiText(string.Empty);
                 Engine.Frame();
                 Engine.PressGuiButton("Login");
-                Play.RunUntil(() => Play.Active("MessageBox"));
+                Play.Answered(() => Play.Active("MessageBox"));
                 Assert.Equal("Cannot connect with your Facebook account. Please try again", Play.Text("MessageBox/Text"));
             }
         }
@@ -51,7 +51,7 @@ namespace Tests
                 Seen(server, "friend-1");
                 object answer = null;
                 MessageManager.SendMessageAsync(new LeaderBoardRequest(), typeof(LeaderBoardResponse), r => answer = r);
-                Play.RunUntil(() => answer != null);
+                Play.Answered(() => answer != null);
                 List<LeaderInfo> leaders = ((LeaderBoardResponse)answer).leaders;
                 Assert.Equal(new[] { SystemInfo.deviceUniqueIdentifier, "friend-1" }, leaders.Select(l => l.user_id));
                 Assert.Equal(18500f, leaders[1].gold);
@@ -67,7 +67,7 @@ namespace Tests
             List<object> answers = new List<object>();
             MessageManager.SendMessageAsync(new LeaderBoardRequest(), typeof(LeaderBoardResponse), r => answers.Add(r ?? "null"));
             MessageManager.SendMessageAsync(new LeaderBoardRequest(), typeof(LeaderBoardResponse), r => answers.Add(r ?? "null"));
-            Play.RunUntil(() => answers.Count == 2);
+            Play.Answered(() => answers.Count == 2);
             Assert.Equal(new object[] { "null", "null" }, answers);
         }
 

@@ -38,13 +38,21 @@ namespace Tests
             Engine.Frame();
         }
 
-        /// <summary>Runs frames (giving background network answers real time) until done, or fails.</summary>
-        public static void RunUntil(Func<bool> done, float seconds = 10f)
+        /// <summary>Runs frames until done (at most that much game time), or fails.</summary>
+        public static void RunUntil(Func<bool> done, float seconds)
         {
-            for (float t = 0; t < seconds && !done(); t += Time.deltaTime)
+            for (float t = 0; t < seconds && !done(); t += Time.deltaTime) Engine.Frame();
+            Assert.True(done());
+        }
+
+        /// <summary>Runs frames, each given 20 ms of real time, until a background network answer is
+        /// in (at most 10 s), or fails.</summary>
+        public static void Answered(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
             {
                 Engine.Frame();
-                Thread.Sleep(2);
+                Thread.Sleep(20);
             }
             Assert.True(done());
         }

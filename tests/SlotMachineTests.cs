@@ -110,7 +110,7 @@ namespace Tests
             Play.GameUI.CurrentBetAmount = 2;
             Play.Click("BetMax");
             Play.Click("Spin");
-            Play.RunUntil(() => Engine.loadedScene == SGScenes.Special);
+            Play.RunUntil(() => Engine.loadedScene == SGScenes.Special, 10f);
             Engine.Run(0.5f);
             Assert.Equal(100, SGPlayerController.instance.CurrentScene);
             Assert.Equal(2f, Play.GameUI.CurrentBetAmount);
