@@ -48,22 +48,10 @@ namespace Example
             List<GameObject> found = new List<GameObject>();
             foreach (GameObject go in Engine.Objects())
             {
-                if (PathEndsWith(go, path)) found.Add(go);
+                if (Engine.PathEndsWith(go, path)) found.Add(go);
             }
             found.Sort((a, b) => b.activeInHierarchy.CompareTo(a.activeInHierarchy));
             return found;
-        }
-
-        static bool PathEndsWith(GameObject go, string path)
-        {
-            string[] names = path.Split('/');
-            Transform t = go.transform;
-            for (int i = names.Length - 1; i >= 0; i--)
-            {
-                if (t == null || t.name != names[i]) return false;
-                t = t.parent;
-            }
-            return true;
         }
 
         /// <summary>An NGUI click: the active object becomes UICamera.selectedObject and gets OnClick.</summary>

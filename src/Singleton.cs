@@ -3,17 +3,8 @@
 /// </summary>
 public class Singleton<T> where T : class, new()
 {
-    static T mInstance;
-
     public static T instance
     {
-        get
-        {
-            if (mInstance == null)
-            {
-                mInstance = new T();
-            }
-            return mInstance;
-        }
+        get { return Framework.BaseSingleton<T>.Instance; }
     }
 }

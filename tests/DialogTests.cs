@@ -90,7 +90,7 @@ namespace Tests
         {
             Play.Start(SGScenes.MainGame);
             Play.Click("BtnHelp");
-            Assert.Equal(3, Play.Find("uiGrid").transform.childCount);
+            Assert.Equal(3, Play.Find("uiGrid").transform.GetChildCount());
             Assert.Equal("Textures/Help/Scene1/help02", Play.Find("uiGrid").transform.GetChild(1).GetComponentInChildren<UITexture>().mainTexture.name);
             Assert.False(Play.Find("BtnHelp").GetComponent<UIButtonMessage>().enabled);
             Assert.Equal("help1_back_03", Play.SpriteOf("BtnLeft"));
@@ -133,7 +133,7 @@ namespace Tests
                 Engine.Frame();
                 Assert.Equal(5, Play.Profile.diamond);
                 Assert.Equal("You have no message.", Play.Text("txtAmountItem"));
-                Assert.Equal(0, Play.Find("RootGrid").transform.childCount);
+                Assert.Equal(0, Play.Find("RootGrid").transform.GetChildCount());
                 Play.Click("BtnCompose");
                 Assert.True(Play.Active("guiMailFriendList"));
             }

@@ -96,7 +96,7 @@ namespace Tests
         {
             Engine.Reset();
             List<float> times = new List<float>();
-            new JobScheduler().AddJob("job", p => { times.Add(Time.time); return times.Count < 3; }, 100, 200, null);
+            new JobScheduler().AddJob("job", p => { times.Add(Time.realtimeSinceStartup); return times.Count < 3; }, 100, 200, null);
             Engine.Run(2f);
             Assert.Equal(3, times.Count);
             Assert.InRange(times[0], 0.1f, 0.14f);

@@ -33,7 +33,7 @@ namespace Tests
             float gold = Play.Profile.gold;
             Play.Click("btIcon3");
             Transform path = Play.Find("redLineContainer").transform;
-            Assert.True(path.childCount > 4);
+            Assert.True(path.GetChildCount() > 4);
             Assert.Equal(Vector3.zero, Vector3.Scale(path.GetChild(1).localScale, new Vector3(1, 1, 0)));
             Play.RunUntil(() => Play.Active("resultPanel"), 5f);
             Assert.Equal("youwon", Play.SpriteOf("resultSprite"));
@@ -68,9 +68,9 @@ namespace Tests
             Open();
             Assert.InRange(int.Parse(Play.Text("timeLabel")), 3, 4);
             Engine.Run(3f);
-            Assert.Equal(0, Play.Find("redLineContainer").transform.childCount);
+            Assert.Equal(0, Play.Find("redLineContainer").transform.GetChildCount());
             Engine.Run(1.5f);
-            Assert.NotEqual(0, Play.Find("redLineContainer").transform.childCount);
+            Assert.NotEqual(0, Play.Find("redLineContainer").transform.GetChildCount());
             Assert.False(Play.Find("timeLabel").GetComponent<UILabel>().enabled);
         }
 

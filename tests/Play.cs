@@ -36,6 +36,7 @@ namespace Tests
         {
             Assert.Null(Host.Click(path));
             Engine.Frame();
+            Assert.Empty(Engine.errors);
         }
 
         /// <summary>Runs frames until done (at most that much game time), or fails.</summary>
@@ -43,6 +44,7 @@ namespace Tests
         {
             for (float t = 0; t < seconds && !done(); t += Time.deltaTime) Engine.Frame();
             Assert.True(done());
+            Assert.Empty(Engine.errors);
         }
 
         /// <summary>Runs frames, each given 20 ms of real time, until a background network answer is

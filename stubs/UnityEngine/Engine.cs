@@ -186,7 +186,8 @@ namespace UnityEngine
             return tree;
         }
 
-        internal static bool PathEndsWith(GameObject go, string path)
+        /// <summary>Whether the object is named name, or its path of names ends with "Parent/Name".</summary>
+        public static bool PathEndsWith(GameObject go, string path)
         {
             string[] names = path.Split('/');
             Transform t = go.transform;

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal static double now;
 
         public static float deltaTime { get { return 1f / 30f; } }
-        public static float time { get { return (float)now; } }
         public static float realtimeSinceStartup { get { return (float)now; } }
         public static int frameCount { get; internal set; }
     }

@@ -53,8 +53,6 @@ namespace UnityEngine
             return b == 0 ? 0 : a / b;
         }
 
-        public int childCount { get { return children.Count; } }
-
         public Transform GetChild(int index)
         {
             return children[index];
