@@ -83,6 +83,7 @@ namespace Example
         {
             string[] parts = arg.Split(new[] { ' ' }, 3);
             if (parts.Length < 2) return "send OBJECT METHOD [ARG]";
+            if (parts[1] == "InAppPurcharseFinish") return "purchases are answered by the billing stand-in only";
             GameObject target = GameObject.Find(parts[0]);
             if (target == null) return "no active object " + parts[0];
             target.SendMessage(parts[1], parts.Length > 2 ? parts[2] : string.Empty);

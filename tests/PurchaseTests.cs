@@ -82,15 +82,6 @@ namespace Tests
         }
 
         [Fact]
-        public void SignedOutTheBigWinPanelJustCloses()
-        {
-            Play.Start(SGScenes.MainGame);
-            GuiManager.ShowPanel(GuiManager.instance.guiBigWinHandler);
-            Play.RunUntil(() => !Play.Active("guiBigWin"), 8f);
-            Assert.False(Play.Active("MessageBox"));
-        }
-
-        [Fact]
         public void StoreExampleOpensAWindowThatShowsTheLog()
         {
             Play.Start(SGScenes.MainMenu);

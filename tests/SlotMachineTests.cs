@@ -139,6 +139,7 @@ namespace Tests
             Engine.Run(1f);
             Assert.True(Play.Active("guiBigWin"));
             Play.RunUntil(() => !Play.Active("guiBigWin"), 6f);
+            Assert.False(Play.Active("MessageBox"));
         }
     }
 }
