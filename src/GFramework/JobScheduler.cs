@@ -14,7 +14,6 @@ namespace GFramework
 
         private class Job
         {
-            public string name;
             public JobCallback callback;
             public float nextTime;
             public float interval;
@@ -36,7 +35,7 @@ namespace GFramework
 
         public void AddJob(string name, JobCallback callback, int delay, int interval, object param)
         {
-            jobs.Add(new Job { name = name, callback = callback, nextTime = Time.realtimeSinceStartup + delay / 1000f, interval = interval / 1000f, param = param });
+            jobs.Add(new Job { callback = callback, nextTime = Time.realtimeSinceStartup + delay / 1000f, interval = interval / 1000f, param = param });
             if (!ticker)
             {
                 ticker = new GameObject("JobScheduler").AddComponent<Ticker>();
