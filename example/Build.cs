@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Example
@@ -73,13 +72,6 @@ namespace Example
         public static GameObject Prefab(string path)
         {
             return (GameObject)Resources.Load(path);
-        }
-
-        public static List<GameObject> Children(string prefix, int count, GameObject parent)
-        {
-            List<GameObject> children = new List<GameObject>();
-            for (int i = 0; i < count; i++) children.Add(Node(prefix + i, parent));
-            return children;
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Example
             Hide(gui);
         }
 
-        /// <summary>Scene 100: the three-reel machine of the bonus, and its bonus game.</summary>
+        /// <summary>Scene 100: the three-reel machine of the bonus, the dialogs and its bonus game.</summary>
         static void Special()
         {
             SGPlayerController.instance.CurrentScene = 100;
@@ -42,6 +42,9 @@ namespace Example
             ProfileHub(root, gui);
             BigWin(root, gui);
             Congratulations(root, gui);
+            Convert(root, gui);
+            Help(root, gui);
+            Inbox(root, gui);
             MiniGame(root, gui);
             Hide(gui);
         }

@@ -27,10 +27,6 @@ public class GuiManager : SingletonMono<GuiManager>
     /// </summary>
     public static void ShowPanel(GUIDialogBase dialog, object parameter)
     {
-        if (dialog == null)
-        {
-            return;
-        }
         dialog.gameObject.SetActiveRecursively(true);
         foreach (UIBaseDialogHandler handler in dialog.GetComponents<UIBaseDialogHandler>())
         {
@@ -42,9 +38,6 @@ public class GuiManager : SingletonMono<GuiManager>
 
     public static void HidePanel(GUIDialogBase dialog)
     {
-        if (dialog != null)
-        {
-            dialog.gameObject.SetActiveRecursively(false);
-        }
+        dialog.gameObject.SetActiveRecursively(false);
     }
 }
