@@ -19,34 +19,31 @@ namespace Example
         /// <summary>Scene 1: the five-reel machine, the profile panel and the dialogs.</summary>
         static void MainGame()
         {
-            SGPlayerController.instance.CurrentScene = 1;
-            GuiManager gui = Common();
-            GameObject root = gui.transform.Find("UIRoot").gameObject;
-            Game(root, 15);
-            ProfileHub(root, gui);
-            BigWin(root, gui);
-            Congratulations(root, gui);
-            Convert(root, gui);
-            Help(root, gui);
-            Inbox(root, gui);
-            Hide(gui);
+            Hide(Machine(1, 15));
         }
 
         /// <summary>Scene 100: the three-reel machine of the bonus, the dialogs and its bonus game.</summary>
         static void Special()
         {
-            SGPlayerController.instance.CurrentScene = 100;
+            GuiManager gui = Machine(100, 9);
+            MiniGame(gui.transform.Find("UIRoot").gameObject, gui);
+            Hide(gui);
+        }
+
+        /// <summary>What both machine scenes hold: the machine with its cells, the profile panel and the dialogs.</summary>
+        static GuiManager Machine(int scene, int cells)
+        {
+            SGPlayerController.instance.CurrentScene = scene;
             GuiManager gui = Common();
             GameObject root = gui.transform.Find("UIRoot").gameObject;
-            Game(root, 9);
+            Game(root, cells);
             ProfileHub(root, gui);
             BigWin(root, gui);
             Congratulations(root, gui);
             Convert(root, gui);
             Help(root, gui);
             Inbox(root, gui);
-            MiniGame(root, gui);
-            Hide(gui);
+            return gui;
         }
 
         /// <summary>The menu scene with the network test panel shown, as in a debug build.</summary>
