@@ -375,9 +375,10 @@ public class ConfigPayoutRate : GFramework.GConfigDataTable<ConfigPayoutRateReco
         {
             result = new AppearPayoutObject();
             result.objectID = Reward.objectID;
-            // The tiers compare the same unshifted percent to cumulative win rates. Example:
-            // win5rate 0.01, win4rate 0.02, percent 0.025 gives 4; anything past the first three
-            // tiers gives 2.
+            // The tiers compare the draw's place in the slot, past its start, to cumulative win
+            // rates. Example: win5rate 0.01, win4rate 0.02, 0.025 into the slot gives 4; anything
+            // past the first three tiers gives 2.
+            percent -= offsetlevel;
             if (percent < Reward.win5rate)
             {
                 result.coEffPayout = Reward.win5;
