@@ -129,7 +129,7 @@ public class UIHelpHandler: UIBaseDialogHandler
 	private void AddUItexture (string texture)
 	{
 		// The key includes the scene, so one texture name used in two scenes loads twice. Within
-		// one scene it loads once.
+		// one build of the pages it loads once; a rebuild clears the keys with the pages.
 		string key = SingletonMono<SGPlayerController>.instance.CurrentScene + "_" + texture;
 		if (!saveImg.ContainsKey (key)) {
 
@@ -243,6 +243,7 @@ public class UIHelpHandler: UIBaseDialogHandler
 				
 				SGUtil.DelelteAllChilds (uiGrid.gameObject);
 				uiTextureList.Clear ();
+				saveImg.Clear ();
 				for (int i=0; i < config.GetListHelpName().Count; i++) {
 					string textureName = config.PathHelp + config.GetListHelpName ()[i];
 					AddUItexture (textureName);

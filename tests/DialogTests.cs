@@ -107,6 +107,14 @@ namespace Tests
             Play.Click("guiHelp/BtnExit");
             Assert.False(Play.Active("guiHelp"));
             Assert.True(Play.Find("BtnHelp").GetComponent<UIButtonMessage>().enabled);
+
+            SGPlayerController.instance.CurrentScene = 100;
+            Play.Click("BtnHelp");
+            Assert.Equal(2, Play.Find("uiGrid").transform.GetChildCount());
+            Play.Click("guiHelp/BtnExit");
+            SGPlayerController.instance.CurrentScene = 1;
+            Play.Click("BtnHelp");
+            Assert.Equal(3, Play.Find("uiGrid").transform.GetChildCount());
         }
 
         [Fact]
