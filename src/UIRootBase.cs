@@ -10,8 +10,7 @@ public bool activeForMainScene = false;
 	void Awake () {
 		
 		Vector3 mainScale= GuiManager.instance .gameObject.transform.localScale;
-		// Awake runs before Start, so the aspect-ratio coefficient set in Start is not applied
-		// here on the first load.
+		// Awake runs before Start, so Start applies the aspect-ratio coefficient again once set.
 		this.gameObject.transform.localScale = mainScale - cofficient;
 		
 		UIAnchor[] arrAnchors = this.gameObject.GetComponentsInChildren<UIAnchor>();
@@ -28,6 +27,7 @@ public bool activeForMainScene = false;
 		if((1f * Screen.width / Screen.height <1.34f) && activeForMainScene == true)
 		{
 			cofficient = new Vector3 (0.00055f, 0.00055f, 0.00055f);
+			this.gameObject.transform.localScale = GuiManager.instance.gameObject.transform.localScale - cofficient;
 		}
 	}
 	// Update is called once per frame
