@@ -103,8 +103,8 @@ public class MessageManager {
 			contentOBJ.AddField("params", data.ConvertToJSON());
 			
 			
-			body.AddField ("request", contentOBJ.ToString());
 		}
+		body.AddField ("request", contentOBJ.ToString());
 		
 		
 		return body.ToString();
@@ -121,7 +121,8 @@ public class MessageManager {
 		
 		JSONObject jobj = new JSONObject(receivedResult);
 		
-		int error = jobj ["error"].GetInt ();
+		// A reply that is not JSON or has no error field counts as an error.
+		int error = jobj.HasField ("error") ? jobj ["error"].GetInt () : -1;
 		
 		if( error!=0 )
 		{

@@ -69,9 +69,9 @@ public class UIConvertController : UIBaseDialogHandler
 	public void BtnConfirm(){
 		if(convertType == ConvertType.gold){
 			convertMoney(SingletonMono<SGPlayerProfile>.instance.id,"gold",currConvertGold);
-			// The profile changes at once, and a successful reply later overwrites gold and
-			// diamond with the server's totals. The gold amount is always a whole multiple of
-			// 1500, so the division is exact: 4500 gold gives 3 diamonds.
+			// The profile changes at once; a successful reply later overwrites gold and diamond
+			// with the server's totals, and any other reply undoes the change. The gold amount is
+			// always a whole multiple of 1500, so the division is exact: 4500 gold gives 3 diamonds.
 			SingletonMono<SGPlayerProfile>.instance.gold -= currConvertGold;
 			SingletonMono<SGPlayerProfile>.instance.diamond += currConvertGold / 1500;
 
@@ -125,10 +125,10 @@ public class UIConvertController : UIBaseDialogHandler
 		
 		WWW gameService = new WWW (MessageManager.networkConfig.ServerUrl, form);
 		
-		StartCoroutine (ReceiveConvertData (gameService));
+		StartCoroutine (ReceiveConvertData (gameService, type_, quantity_));
 	}
 	
-	IEnumerator ReceiveConvertData (WWW gameService)
+	IEnumerator ReceiveConvertData (WWW gameService, string type_, int quantity_)
 	{
 		yield return gameService;
 		string temp = gameService.text;
@@ -139,14 +139,20 @@ public class UIConvertController : UIBaseDialogHandler
 	
 		JSONObject root = new JSONObject (temp);
 		
-		int error = root ["error"].GetInt ();
+		int error = root.HasField ("error") ? root ["error"].GetInt () : -1;
 		
 	
 		
 		Debug.Log ("ReceiveConvertData  : " + error);
 		
 		if (error != 0) {
-			
+			if (type_ == "gold") {
+				SingletonMono<SGPlayerProfile>.instance.gold += quantity_;
+				SingletonMono<SGPlayerProfile>.instance.diamond -= quantity_ / 1500;
+			} else {
+				SingletonMono<SGPlayerProfile>.instance.gold -= quantity_ * 1000;
+				SingletonMono<SGPlayerProfile>.instance.diamond += quantity_;
+			}
 			
 			StopCoroutine("gameService.erro");
 			
@@ -177,13 +183,13 @@ public class UIConvertController : UIBaseDialogHandler
 					// clamped.
 					if(temp <= SingletonMono<SGPlayerProfile>.instance.diamond && temp >=0){
 						currConvertDiamond = temp;
-						lbConvertDiamond.text = currConvertDiamond.ToString("0,0");
+						lbConvertDiamond.text = currConvertDiamond.ToString("#,0");
 					}
 				}else if(convertType == ConvertType.gold){
 					int temp = currConvertGold + (1500 * delta);
 					if(temp <= SingletonMono<SGPlayerProfile>.instance.gold && temp >=0){
 						currConvertGold = temp;
-						lbConvertGold.text = currConvertGold.ToString("0,0");
+						lbConvertGold.text = currConvertGold.ToString("#,0");
 					
 					}
 				}
@@ -196,13 +202,13 @@ public class UIConvertController : UIBaseDialogHandler
 			if(convertType == ConvertType.diamond){
 				if(currConvertDiamond + 1 <= SingletonMono<SGPlayerProfile>.instance.diamond){
 					currConvertDiamond +=1;
-					lbConvertDiamond.text = currConvertDiamond.ToString("0,0");
+					lbConvertDiamond.text = currConvertDiamond.ToString("#,0");
 				}
 			}else if(convertType == ConvertType.gold){
 				// Gold moves in steps of 1500, so the amount stays a whole number of diamonds.
 				if(currConvertGold + 1500 <= SingletonMono<SGPlayerProfile>.instance.gold){
 					currConvertGold +=1500;
-					lbConvertGold.text = currConvertGold.ToString("0,0.00");
+					lbConvertGold.text = currConvertGold.ToString("#,0.00");
 				}
 			}
 
@@ -211,12 +217,12 @@ public class UIConvertController : UIBaseDialogHandler
 		if(convertType == ConvertType.diamond){
 			if(currConvertDiamond > 0){
 				currConvertDiamond-=1;
-				lbConvertDiamond.text = currConvertDiamond.ToString("0,0");
+				lbConvertDiamond.text = currConvertDiamond.ToString("#,0");
 			}
 		}else if(convertType == ConvertType.gold){
 			if(currConvertGold >= 1500){
 				currConvertGold -=1500;
-				lbConvertGold.text = currConvertGold.ToString("0,0.00");
+				lbConvertGold.text = currConvertGold.ToString("#,0.00");
 			}
 		}
 	}
@@ -235,7 +241,7 @@ public class UIConvertController : UIBaseDialogHandler
 		groupDiamondGold.SetActiveRecursively(true);
 		convertType = ConvertType.diamond;
 		
-		lbCurrDiamond.text = SingletonMono<SGPlayerProfile>.instance.diamond.ToString("0,0");
+		lbCurrDiamond.text = SingletonMono<SGPlayerProfile>.instance.diamond.ToString("#,0");
 		// Starts at one diamond when any are held. With none, the amount stays 0 and BtnUp cannot
 		// raise it.
 		if(SingletonMono<SGPlayerProfile>.instance.diamond == 0){
@@ -252,7 +258,7 @@ public class UIConvertController : UIBaseDialogHandler
 		groupDiamondGold.SetActiveRecursively(false);
 		convertType = ConvertType.gold;
 		Debug.Log("gold "+SingletonMono<SGPlayerProfile>.instance.gold);
-		lbCurrGold.text = SingletonMono<SGPlayerProfile>.instance.gold.ToString("0,0.00");
+		lbCurrGold.text = SingletonMono<SGPlayerProfile>.instance.gold.ToString("#,0.00");
 		// Below 1500 gold not even one diamond can be bought, so the amount starts at 0.
 		if(SingletonMono<SGPlayerProfile>.instance.gold < 1500){
 			currConvertGold = 0;

@@ -130,7 +130,7 @@ void Update ()
 		
 		JSONObject root = new JSONObject(temp);
 			
-		int error = root["error"].GetInt();
+		int error = root.HasField("error") ? root["error"].GetInt() : -1;
 		
 		Debug.Log ("ReceiveResponseData Login : " + error );
 		

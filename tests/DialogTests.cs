@@ -45,7 +45,7 @@ namespace Tests
                 Play.Click("BtnDiamondGold");
                 Play.Click("BtnUp");
                 Play.Click("BtnUp");
-                Assert.Equal("02", Play.Text("lbConvertDiamond"));
+                Assert.Equal("2", Play.Text("lbConvertDiamond"));
                 Play.Click("BtnDone");
                 Play.Click("BtnConfirm");
                 Assert.Equal(29000, Play.Profile.gold);
@@ -56,18 +56,21 @@ namespace Tests
         }
 
         [Fact]
-        public void RefusedExchangeKeepsTheChangeMadeAtOnce()
+        public void RefusedOrFailedExchangeUndoesTheChangeMadeAtOnce()
         {
-            using (StandInServer server = Play.Server(gold: 0))
+            StandInServer server = Play.Server(gold: 0);
+            for (int run = 0; run < 2; run++)
             {
+                // First the server refuses for lack of gold, then it is gone and the request fails.
+                if (run == 1) server.Dispose();
                 Play.Start(SGScenes.MainGame, server: server.Url);
                 Play.Click("BtnConvert");
                 Play.Click("BtnGoldDiamond");
                 Play.Click("BtnDone");
                 Play.Click("BtnConfirm");
                 Engine.Run(0.5f);
-                Assert.Equal(18500, Play.Profile.gold);
-                Assert.Equal(1, Play.Profile.diamond);
+                Assert.Equal(20000, Play.Profile.gold);
+                Assert.Equal(0, Play.Profile.diamond);
             }
         }
 

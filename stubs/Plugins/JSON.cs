@@ -58,6 +58,11 @@ public class JSONObject
         get { return new JSONObject(token is JObject o ? o[key] : null); }
     }
 
+    public bool HasField(string name)
+    {
+        return token is JObject o && o.ContainsKey(name);
+    }
+
     public int GetInt()
     {
         return token.Type == JTokenType.Integer || token.Type == JTokenType.Float ? (int)token : 0;
