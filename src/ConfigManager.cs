@@ -18,7 +18,8 @@ public class ConfigManager : Singleton<ConfigManager>
 
     /// <summary>
     /// Loads a table only while its static field is still null, so repeated Init calls keep the
-    /// first load. All given paths are appended into one table.
+    /// first load; a load that fails leaves the field null again. All given paths are appended
+    /// into one table.
     /// </summary>
     void LoadDataConfig<TConfigTable>(ref TConfigTable configTable, params string[] dataPaths) where TConfigTable : GFramework.IConfigDataTable, new()
     {
@@ -44,6 +45,7 @@ public class ConfigManager : Singleton<ConfigManager>
         catch (Exception e)
         {
             Debug.LogError("Load Config Error:" + configTable.GetName() + ", " + e.ToString());
+            configTable = default(TConfigTable);
         }
 
     }

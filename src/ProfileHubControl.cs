@@ -20,10 +20,12 @@ public class ProfileHubControl : MonoBehaviour {
 	public float uiCurDiamond = -1f;
 	int curXP = -1;
 	protected GFramework.JobScheduler scheduler = new GFramework.JobScheduler();
+	SGPlayerProfile profile;
 	void Start () 
 	{
 		BaseSingleton<UIManager>.Instance.hudProfile = this;
-		SingletonMono<SGPlayerProfile>.instance.onChangeProperties += UpdateProperties;
+		profile = SingletonMono<SGPlayerProfile>.instance;
+		profile.onChangeProperties += UpdateProperties;
 		UpdateProfile();	
 		
 		// Besides change events, the profile is refreshed on a repeating 200-interval job. Each
@@ -42,6 +44,9 @@ public class ProfileHubControl : MonoBehaviour {
 	}
 	void OnDestroy () 
 	{
+		// The profile lives on across scenes and stops calling this panel.
+		if (profile)
+			profile.onChangeProperties -= UpdateProperties;
 	}
 	
 
@@ -52,11 +57,11 @@ public class ProfileHubControl : MonoBehaviour {
 	{
 		// Gold is shown with thousands separators and two decimals, e.g. 12345.5 becomes
 		// "12,345.50".
-		goldLabel.text = ((double)gold).ToString("0,0.00");
+		goldLabel.text = ((double)gold).ToString("#,0.00");
 	}
 	public void SetDiamond(float diamond)
 	{
-		diamondLabel.text = diamond.ToString("0,0");
+		diamondLabel.text = diamond.ToString("#,0");
 	}											 
 	
 	public void UpdateProfile()

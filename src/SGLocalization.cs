@@ -45,7 +45,7 @@ public class SGLocalization : ManualSingletonMono<SGLocalization> {
 			    break;
 	    }
 	    //xu ly show ra man hinh: thay the "\\n" bang "\n" (xuong dong)
-	    string[] sParts = strLang.Split(new string[]{"\\n"}, System.StringSplitOptions.RemoveEmptyEntries);
+	    string[] sParts = strLang.Split(new string[]{"\\n"}, System.StringSplitOptions.None);
 	    strLang = string.Empty;
 	    for (int i = 0; i < sParts.Length; ++i)
 	    {

@@ -101,8 +101,8 @@ public class SGPlayerInfo
     {
         string str = string.Empty;
         str = str + "\"id\":\"" + id.ToString() + "\",";
-        str = str + "\"name\":\"" + name + "\",";
-        str = str + "\"url\":\"" + url + "\",";
+        str = str + "\"name\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(name) + "\",";
+        str = str + "\"url\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(url) + "\",";
         str = str + "\"level\":" + level.ToString() + ",";
         str = str + "\"bestScore\":" + bestScore.ToString() + ",";
         str = str + "\"isInit\":" + isInit.ToString();
@@ -132,6 +132,7 @@ public class SGPlayerInfo
         catch (Exception ex)
         {
             Debug.LogError("SGGiftDataInfo DeserializeJSON Error:" + ex.Message);
+            friendInfo = null;
         }
         return friendInfo;
     }
@@ -213,6 +214,7 @@ public class SGGiftDataInfo
         catch (Exception ex)
         {
             Debug.LogError("SGGiftDataInfo DeserializeJSON Error:" + ex.Message);
+            item = null;
         }
         return item;
     }

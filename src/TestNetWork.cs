@@ -32,6 +32,8 @@ public class TestNetWork : MonoBehaviour {
 	
 	bool get_award = false;
 
+	Texture2D texture;
+
 	static System.Action<object> firstCallback;
 	static System.Action<object> secondCallback;
   
@@ -40,10 +42,13 @@ public class TestNetWork : MonoBehaviour {
 		if (!show)
 			return;
 		
-		// Draw background
-        Texture2D texture = new Texture2D(1, 1);
-        texture.SetPixel(0, 0, Color.black);
-        texture.Apply();
+		// Draw background, made once
+        if (texture == null)
+        {
+            texture = new Texture2D(1, 1);
+            texture.SetPixel(0, 0, Color.black);
+            texture.Apply();
+        }
         GUI.skin.box.normal.background = texture;
 
         GUI.Box(new Rect(00f, 40f, 520f, 250f), GUIContent.none);
