@@ -21,7 +21,7 @@ namespace Example
             for (int i = 1; i <= 12; i++)
             {
                 string id = i.ToString("00");
-                if (i <= 3) Engine.AddPrefab(SGUtil.DEFAULT_EFFECT_SPENCIAL + id, () => SpecialSymbol(id));
+                if (i <= 3) Engine.AddPrefab(SGUtil.DEFAULT_EFFECT_SPECIAL + id, () => SpecialSymbol(id));
                 else Engine.AddPrefab("Prefabs/Symbols/Scene1/" + id, () => Symbol(id));
                 if (i > 3 && i <= 6) Engine.AddPrefab("Prefabs/Symbols/Scene100/" + id, () => Symbol(id));
             }

@@ -65,7 +65,7 @@ public class ConfigBonusPayout : GConfigDataTable<ConfigBonusPayoutRecord>
             {
                 coefficientString = item.winLittle;
             }
-            return SGUtil.GetRandomFormDistance(coefficientString);
+            return SGUtil.GetRandomFromDistance(coefficientString);
         }
         // With no matching record this returns 0.
         Debug.LogError("Bonus Item null");

@@ -31,7 +31,7 @@ public class ConfigBonusPayoutRecord
     public float    winBigRate;
     public float    winMediumRate;
     public float    winSmallRate;
-    public float    winLitteRate;
+    public float    winLittleRate;
 
     public ConfigBonusPayoutRecord()
     {

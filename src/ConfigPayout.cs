@@ -223,7 +223,7 @@ public class ConfigPayoutRate : GFramework.GConfigDataTable<ConfigPayoutRateReco
             sceneid = _sceneID;
             ConfigLevelRecord configLevel = ConfigManager.configLevel.GetLevel(_level);
             List<ConfigPayoutRateRecord> StateItems = GetAllObjectIDsByScene(_sceneID);
-            float postivePercent = 0;
+            float positivePercent = 0;
             int negativeCount = 0;
             for (int i = 0; i < StateItems.Count; i++)
             {
@@ -236,7 +236,7 @@ public class ConfigPayoutRate : GFramework.GConfigDataTable<ConfigPayoutRateReco
                     item.SetFinalPercentObject(item.percentObject + f);
                     // The added share is collected negated, to be taken back from the negative
                     // group.
-                    postivePercent -= f;
+                    positivePercent -= f;
                 }
                 else if (item.groupType < 0)
                 {
@@ -252,13 +252,13 @@ public class ConfigPayoutRate : GFramework.GConfigDataTable<ConfigPayoutRateReco
                 // Negative items split it evenly: with f = 0.1 and two negative items each gets
                 // 0.05 less, so the total stays the same. With no negative item the total stays
                 // shifted.
-                float deltaPostive = postivePercent / negativeCount;
+                float deltaPositive = positivePercent / negativeCount;
                 for (int i = 0; i < StateItems.Count; i++)
                 {
                     ConfigPayoutRateRecord item = StateItems[i];
                     if (item.groupType < 0)
                     {
-                        item.SetFinalPercentObject(item.percentObject + deltaPostive);
+                        item.SetFinalPercentObject(item.percentObject + deltaPositive);
                     }
                 }
             }

@@ -39,11 +39,11 @@ public class SendGiftRequest : BaseRequest
     public string requestID;
     public int sns_type;
 
-    public SendGiftRequest(List<long> _listfriendID, string _requestID ,int _snd_type)
+    public SendGiftRequest(List<long> _listfriendID, string _requestID ,int _sns_type)
     {
         requestID = _requestID;
         listfriendID = _listfriendID;
-        sns_type = _snd_type;
+        sns_type = _sns_type;
     }
 }
 

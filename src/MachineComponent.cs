@@ -624,11 +624,11 @@ public class MachineComponent : MonoBehaviour
 
             if (freeSpinWinAmount > 0)
             {
-                var uiHander = gameObject.transform.parent.gameObject.GetComponent<StateControler>().gameUI.GetComponent<GameUIComponent>();
+                var uiHandler = gameObject.transform.parent.gameObject.GetComponent<StateControler>().gameUI.GetComponent<GameUIComponent>();
 
                 // totalFreeSpin was already incremented for this closing call, so 1 is taken off
                 // to count only the spins actually played.
-                GuiManager.ShowPanel(SingletonMono<GuiManager>.instance.guiCongradHander, new UICongraDialogHandler.CongradElement(totalFreeSpin - 1, freeSpinWinAmount, uiHander));
+                GuiManager.ShowPanel(SingletonMono<GuiManager>.instance.guiCongradHander, new UICongraDialogHandler.CongradElement(totalFreeSpin - 1, freeSpinWinAmount, uiHandler));
 
                 SGAudioManager.instance.StopSound("General/general_win");
                 SGAudioManager.instance.PlaySound("General/freespin_win");

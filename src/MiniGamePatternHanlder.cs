@@ -32,7 +32,7 @@ public class MiniGamePatternHanlder : MonoBehaviour
     /// The points of the path from the top of that column: one on each row, two where it crosses a
     /// rung, and the bottom point, whose column is the gift reached.
     /// </summary>
-    public ArrayList caculate(int startColumn)
+    public ArrayList calculate(int startColumn)
     {
         ArrayList path = new ArrayList();
         int col = startColumn;

@@ -30,9 +30,9 @@ public class ProfileHubControl : MonoBehaviour {
 		
 		// Besides change events, the profile is refreshed on a repeating 200-interval job. Each
 		// refresh also forces a profile save.
-		scheduler.AddJob("update_coin", OnUpdateProfileInteval, 200, 200, null);
+		scheduler.AddJob("update_coin", OnUpdateProfileInterval, 200, 200, null);
 	}
-	protected bool OnUpdateProfileInteval(object param)
+	protected bool OnUpdateProfileInterval(object param)
 	{
 		UpdateProfile();				
 		return true;

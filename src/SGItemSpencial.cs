@@ -50,7 +50,7 @@ public class SGItemSpencial : SGObjectElement
 		pos.x -= 50;
 		gameObject.transform.localPosition = pos;
 		if (_objReference != null) {
-			objRefenrence = _objReference;
+			objReference = _objReference;
 		}
 		// Starts the timer at 3.5s, so the first effect comes sooner than a full timeDelay.
 		mTimeReplay = 3.5f;

@@ -16,7 +16,7 @@ public class SGObjectElement : MonoBehaviour {
 	private List<string> mSpriteAnimNames = new List<string>();
 	private bool lockDelay = false;
 
-	protected GameObject objRefenrence;
+	protected GameObject objReference;
 	protected float mTimeReplay=0;
 
 	/// <summary>
@@ -157,7 +157,7 @@ public class SGObjectElement : MonoBehaviour {
 		}
 		if(_objReference != null )
 		{	
-			objRefenrence =_objReference;
+			objReference =_objReference;
 			// The reference object is hidden while this animation plays; OnHide shows it again.
 			_objReference.SetActiveRecursively(false);
 		}
@@ -165,9 +165,9 @@ public class SGObjectElement : MonoBehaviour {
 
 	public void OnHide()
 	{
-		if (objRefenrence)
+		if (objReference)
 		{
-			objRefenrence.SetActiveRecursively(true);
+			objReference.SetActiveRecursively(true);
 		}
 	}
 	

@@ -56,7 +56,7 @@ public class SGPlayerController : SingletonMono<SGPlayerController> {
                 }
                 else if (i <= 3)
                 {
-                    objPath = SGUtil.DEFAULT_EFFECT_SPENCIAL + nameObject;
+                    objPath = SGUtil.DEFAULT_EFFECT_SPECIAL + nameObject;
                     origObj = Resources.Load(objPath);
                     if (origObj != null)
                     {

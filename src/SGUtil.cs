@@ -18,7 +18,7 @@ public class SGUtil
     public const float DELAY_SHOWANIM_IN_GAME = 0.5f;
     public const float TIME_DELAY_SHOW_ANIMATION = 3f;
     public const string DEFAULT_EFFECT_BIGWIN = "Prefabs/Effect/BigWin";
-    public const string DEFAULT_EFFECT_SPENCIAL = "Prefabs/Effect/Special/";
+    public const string DEFAULT_EFFECT_SPECIAL = "Prefabs/Effect/Special/";
     public const string SLOT_INBOX = "slot_inbox";
     public const int INBOX_IMAGE_TYPE = 3;
 
@@ -30,7 +30,7 @@ public class SGUtil
     /// <summary>
     /// A whole number from min to max, both included, from text "min;max".
     /// </summary>
-    public static int GetRandomFormDistance(string distance)
+    public static int GetRandomFromDistance(string distance)
     {
         List<string> parts = GetSplitString(distance, new string[] { ";" });
         if (parts.Count == 0)
@@ -85,7 +85,7 @@ public class SGUtil
         }
     }
 
-    public static void DelelteAllChilds(GameObject go)
+    public static void DeleteAllChilds(GameObject go)
     {
         Utils.DestroyAllChild(go.transform);
     }

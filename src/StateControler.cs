@@ -61,7 +61,7 @@ public class StateControler : MonoBehaviour {
             stateMachine.transform.parent = uiRoot;
             stateMachine.transform.localPosition = Vector3.zero;
             stateMachine.transform.localScale = new Vector3(1, 1, 1); 
-            MachineComponent marchineComponent = stateMachine.GetComponent<MachineComponent>();
+            MachineComponent machineComponent = stateMachine.GetComponent<MachineComponent>();
             List<GameObject> lines = new List<GameObject>();
             for (int i = 0; i < record.numLine; i++)
             {
@@ -79,46 +79,46 @@ public class StateControler : MonoBehaviour {
             // With no lines found, allLines keeps whatever the machine prefab already held.
             if(lines.Count>0)
             {
-                marchineComponent.allLines = new GameObject[lines.Count];
+                machineComponent.allLines = new GameObject[lines.Count];
                 for (int i = 0; i < lines.Count; i++)
                 {
-                    marchineComponent.allLines[i] = lines[i];
+                    machineComponent.allLines[i] = lines[i];
                 }
             }
             // Scene 100 uses 9 cells, every other scene 15; the frame and mask loops must use the
             // same count.
             if (SGPlayerController.instance.CurrentScene == 100)
             {
-                marchineComponent.allFrames = new UISprite[9];
+                machineComponent.allFrames = new UISprite[9];
             }
             else
             {
-                marchineComponent.allFrames = new UISprite[15];
+                machineComponent.allFrames = new UISprite[15];
             }
                 
             for (int i = 0; i < (SGPlayerController.instance.CurrentScene == 100 ? 9 : 15); i++)
             {
                 // Frame and mask children must be named "0" to count-1 in the same order.
                 Transform temp = frames.transform.Find(i.ToString());
-                marchineComponent.allFrames[i] = temp.GetComponent<UISprite>();
+                machineComponent.allFrames[i] = temp.GetComponent<UISprite>();
             }
             
             if (SGPlayerController.instance.CurrentScene == 100)
             {
-                marchineComponent.allMasks = new GameObject[9];
+                machineComponent.allMasks = new GameObject[9];
             }
             else
             {
-                marchineComponent.allMasks = new GameObject[15];
+                machineComponent.allMasks = new GameObject[15];
             }
 
             for (int i = 0; i < (SGPlayerController.instance.CurrentScene == 100 ? 9 : 15); i++)
             {
                 Transform temp = mask.transform.Find(i.ToString());
-                marchineComponent.allMasks[i] = temp.gameObject;
+                machineComponent.allMasks[i] = temp.gameObject;
             }
             // Init runs last, after lines, frames and masks are all assigned.
-            marchineComponent.Init();
+            machineComponent.Init();
         }
     }
 }

@@ -241,7 +241,7 @@ public class UIHelpHandler: UIBaseDialogHandler
 			
 			if (config != null) {
 				
-				SGUtil.DelelteAllChilds (uiGrid.gameObject);
+				SGUtil.DeleteAllChilds (uiGrid.gameObject);
 				uiTextureList.Clear ();
 				saveImg.Clear ();
 				for (int i=0; i < config.GetListHelpName().Count; i++) {

@@ -53,13 +53,13 @@ public class UIInboxDialogHandler : UIBaseDialogHandler
 	private void AddItem (MessageViewObject obj)
 	{
 		GameObject mailItem = NGUITools.AddChild (RootGrid, InboxItem);
-		UIInboxItemHanler hander = mailItem.GetComponent<UIInboxItemHanler>();
-		hander.ItemInit(obj);
+		UIInboxItemHanler handler = mailItem.GetComponent<UIInboxItemHanler>();
+		handler.ItemInit(obj);
 		// Each row keeps this dialog and the message view so it can switch between them and lower
 		// the count when its gift is claimed.
-		hander.setInboxDialog(this.gameObject);
-		hander.setMessageDialog(this.messageViewDialog);
-		hander.inboxDialogHandler = this;
+		handler.setInboxDialog(this.gameObject);
+		handler.setMessageDialog(this.messageViewDialog);
+		handler.inboxDialogHandler = this;
 	}
 	
 	void Update ()

@@ -161,11 +161,11 @@ void Update ()
 		Singleton<InboxManager>.instance.Remove(this.messageObj.id);
 				
 		//remove item from grid and reposition
-		UIGrid gird = transform.parent.GetComponent<UIGrid>();
+		UIGrid grid = transform.parent.GetComponent<UIGrid>();
 		// Destroy takes effect later in the frame, so the row is detached first to keep Reposition
 		// from laying it out.
 		transform.parent = null;
-		gird.Reposition();
+		grid.Reposition();
 		Destroy(gameObject);
 	}
 }

@@ -110,7 +110,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
     /// The counts must not add up to more than NUMBER_ICON_MAX, or the draw runs on an empty list
     /// and throws.
     /// </summary>
-    private void randomGilf()
+    private void randomGift()
     {
         List<int> indexs = new List<int>();
         for (int i = 0; i < NUMBER_ICON_MAX; i++)
@@ -155,7 +155,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
     }
 
     // Khởi tạo
-    private void Init(int bounusCount)
+    private void Init(int bonusCount)
     {
         // Undoes what showResult hid or left behind. A null finalGift is also needed for onRun to
         // step through the path again.
@@ -168,11 +168,11 @@ public class UIMiniGameHandler : UIBaseDialogHandler
         // Khi bonus bat dau se truy van xem machine dang nam state nao? qua scene nao
         // tu do lay thong tin bonus count
         ConfigBonusPayoutRecord configElement = null;
-        if (bounusCount>1)
-            configElement = ConfigManager.configBonusPayout.GetWinBonus(SingletonMono<SGPlayerController>.instance.CurrentScene, bounusCount);
+        if (bonusCount>1)
+            configElement = ConfigManager.configBonusPayout.GetWinBonus(SingletonMono<SGPlayerController>.instance.CurrentScene, bonusCount);
         MiniGameGift.configElement = configElement;
         
-        randomGilf(); // Random Gift va dua data vao UI
+        randomGift(); // Random Gift va dua data vao UI
 
         this.isRun = false;
         this.chooseTime = 0;
@@ -227,7 +227,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
 
         MiniGamePatternHanlder patternScript = this.currentPatternObject.GetComponent<MiniGamePatternHanlder>();
 
-        ArrayList findPath = patternScript.caculate(_start); // result pattern path
+        ArrayList findPath = patternScript.calculate(_start); // result pattern path
 
         // The path's last column is the gift slot reached. onRun uses it to pick the giftGrid
         // child.

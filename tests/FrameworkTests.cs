@@ -108,9 +108,9 @@ namespace Tests
         {
             SGUtil.rand = new System.Random(1);
             HashSet<int> seen = new HashSet<int>();
-            for (int i = 0; i < 200; i++) seen.Add(SGUtil.GetRandomFormDistance("3;5"));
+            for (int i = 0; i < 200; i++) seen.Add(SGUtil.GetRandomFromDistance("3;5"));
             Assert.Equal(new[] { 3, 4, 5 }, seen.OrderBy(x => x));
-            Assert.Equal(7, SGUtil.GetRandomFormDistance("7;7"));
+            Assert.Equal(7, SGUtil.GetRandomFromDistance("7;7"));
             Assert.Equal(new[] { "a", "b" }, SGUtil.GetSplitString("a;; b,", new[] { ";", "," }));
         }
     }

@@ -51,7 +51,7 @@ namespace Tests
             UIMiniGameHandler game = Open();
             int gift = Enumerable.Range(1, 6).First(i => Play.SpriteOf("Gift" + i + "/icon") == "freespins") - 1;
             MiniGamePatternHanlder pattern = game.currentPatternObject.GetComponent<MiniGamePatternHanlder>();
-            int start = Enumerable.Range(0, 6).First(c => ((PointNode)pattern.caculate(c)[pattern.caculate(c).Count - 1]).getCol() == gift);
+            int start = Enumerable.Range(0, 6).First(c => ((PointNode)pattern.calculate(c)[pattern.calculate(c).Count - 1]).getCol() == gift);
             Play.Click("btIcon" + (start + 1));
             Play.RunUntil(() => Play.Active("resultPanel"), 5f);
             Assert.Equal("freespins", Play.SpriteOf("resultKindSprite"));
@@ -81,9 +81,9 @@ namespace Tests
             MiniGamePatternHanlder pattern = new GameObject("Pattern").AddComponent<MiniGamePatternHanlder>();
             pattern.rungs = "1,0;2,1;3,4";
             pattern.Init();
-            ArrayList path = pattern.caculate(0);
+            ArrayList path = pattern.calculate(0);
             Assert.Equal("0,0 1,0 1,1 2,1 2,2 3,2 4,2 5,2", string.Join(" ", path.Cast<PointNode>().Select(n => n.row + "," + n.col)));
-            Assert.Equal(6, Enumerable.Range(0, 6).Select(c => ((PointNode)pattern.caculate(c)[pattern.caculate(c).Count - 1]).getCol()).Distinct().Count());
+            Assert.Equal(6, Enumerable.Range(0, 6).Select(c => ((PointNode)pattern.calculate(c)[pattern.calculate(c).Count - 1]).getCol()).Distinct().Count());
         }
 
         [Fact]
