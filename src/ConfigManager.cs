@@ -7,7 +7,7 @@ public class ConfigManager : Singleton<ConfigManager>
 
     #region Thong tin config
     public static ConfigString configString;
-    public static ConfigPaymentMethod configPayoutMethod;
+    public static ConfigPaymentMethod configPaymentMethod;
     public static ConfigLevel configLevel;
     public static ConfigPayoutRate configPayoutRate;
     public static ConfigBonusPayout configBonusPayout;
@@ -65,7 +65,7 @@ public class ConfigManager : Singleton<ConfigManager>
     }
     public void Init2()
     {
-        LoadDataConfig<ConfigPaymentMethod>(ref configPayoutMethod, "Config/ConfigPaymentMethod");
+        LoadDataConfig<ConfigPaymentMethod>(ref configPaymentMethod, "Config/ConfigPaymentMethod");
         LoadDataConfig<ConfigLevel>(ref configLevel, "Config/ConfigLevel");
     }
     public void Init3()

@@ -83,7 +83,7 @@ public class InAppBillingBinding : MonoBehaviour
         
         Debug.LogError("InAppPurcharseFinish");
         ConfigPaymentMethodRecord config = 
-            ConfigManager.configPayoutMethod.GetPackByID(purchaseID);
+            ConfigManager.configPaymentMethod.GetPackByID(purchaseID);
         if (config != null)
             goldBonus = config.goldValue + config.goldBonus;
         else

@@ -186,8 +186,8 @@ public class MachineComponent : MonoBehaviour
         {
             // BlinkLine leaves looping alpha tweens on these sprites. Disabling them and restoring
             // alpha to 1 lets the next blink start fully visible.
-            UITweener[] ort = line.GetComponentsInChildren<UITweener>();
-            foreach (UITweener uit in ort)
+            UITweener[] tweens = line.GetComponentsInChildren<UITweener>();
+            foreach (UITweener uit in tweens)
 			{
 				if (uit != null)
 				{
@@ -775,7 +775,7 @@ public class MachineComponent : MonoBehaviour
     {
         for (int i = 0; i < (SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 3 : 5); i++)
         {
-            int[] real = new int[SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 10 : 10];
+            int[] strip = new int[SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 10 : 10];
             int[] reelArr = machineModel.allReelsToSpin[i];
             int index = UnityEngine.Random.Range(0, reelArr.Length);
             // Each reel takes 10 consecutive symbols from a random start in its strip, wrapping to
@@ -783,11 +783,11 @@ public class MachineComponent : MonoBehaviour
             // 5.
             for (int j = 0; j < (SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 10 : 10); j++)
             {
-                real[j] = reelArr[index];
+                strip[j] = reelArr[index];
                 index++;
                 if (index >= reelArr.Length) index = 0;
             }
-            allReelsComp[i].InitReel(real);
+            allReelsComp[i].InitReel(strip);
         }
     }
     bool IsSpinComplete()

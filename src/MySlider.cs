@@ -59,12 +59,12 @@ public class MySlider
 	{
 		if (isCanRun && startIndex > 0) {
 			isCanRun = false;
-			int srt = startIndex;
-			if (srt > step)
-				srt = step;
-			startIndex -= srt;
-			endIndex -= srt;
-			return srt;
+			int delta = startIndex;
+			if (delta > step)
+				delta = step;
+			startIndex -= delta;
+			endIndex -= delta;
+			return delta;
 		}
 		return 0;
 		

@@ -35,10 +35,10 @@ public class SGPlayerController : SingletonMono<SGPlayerController> {
     public void SetInitObjectForMainGame()
     {
 
-        int objIndex = CurrentScene;
+        int sceneID = CurrentScene;
         Reset();
 
-        ConfigStateGameRecord data = ConfigManager.configStateGame.GetStateID(objIndex);
+        ConfigStateGameRecord data = ConfigManager.configStateGame.GetStateID(sceneID);
         if (data != null)
         {
             string path = data.pathResource;

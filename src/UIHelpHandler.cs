@@ -66,17 +66,17 @@ public class UIHelpHandler: UIBaseDialogHandler
 		if (indexBack > 0) {
 			SGUtil.DoTween ("Left", gameObject, panel);
 			
-			UITexture temp = (UITexture)uiTextureList [start];
-			Vector3 localPos = temp.gameObject.transform.localPosition;
+			UITexture oldPage = (UITexture)uiTextureList [start];
+			Vector3 localPos = oldPage.gameObject.transform.localPosition;
 			localPos.z = 0;
-			temp.gameObject.transform.localPosition = localPos;
+			oldPage.gameObject.transform.localPosition = localPos;
 			
 			// The page now in view is brought forward to z -0.1, and the page it replaces drops
 			// back to z 0.
-			UITexture temp3 = (UITexture)uiTextureList [slider.startIndex];
-			localPos = temp3.gameObject.transform.localPosition;
+			UITexture newPage = (UITexture)uiTextureList [slider.startIndex];
+			localPos = newPage.gameObject.transform.localPosition;
 			localPos.z = -0.1f;
-			temp3.gameObject.transform.localPosition = localPos;
+			newPage.gameObject.transform.localPosition = localPos;
 			
 		}
 	}
@@ -92,15 +92,15 @@ public class UIHelpHandler: UIBaseDialogHandler
 			SGUtil.DoTween ("Right", gameObject, panel);
 			
 			
-			UITexture temp = (UITexture)uiTextureList [start];
-			Vector3 localPos = temp.gameObject.transform.localPosition;
+			UITexture oldPage = (UITexture)uiTextureList [start];
+			Vector3 localPos = oldPage.gameObject.transform.localPosition;
 			localPos.z = 0;
-			temp.gameObject.transform.localPosition = localPos;
+			oldPage.gameObject.transform.localPosition = localPos;
 			
-			UITexture temp3 = (UITexture)uiTextureList [slider.startIndex];
-			localPos = temp3.gameObject.transform.localPosition;
+			UITexture newPage = (UITexture)uiTextureList [slider.startIndex];
+			localPos = newPage.gameObject.transform.localPosition;
 			localPos.z = -0.1f;
-			temp3.gameObject.transform.localPosition = localPos;
+			newPage.gameObject.transform.localPosition = localPos;
 			
 		}
 	}
@@ -144,11 +144,11 @@ public class UIHelpHandler: UIBaseDialogHandler
 			
 			
 			
-			UITexture test = NGUITools.AddWidget<UITexture> (obj);
-			test.shader = Shader.Find ("Unlit/Transparent Colored");
-			test.mainTexture = myTexture2D;
-			test.MakePixelPerfect ();
-			Vector3 localScale = test.transform.localScale;
+			UITexture page = NGUITools.AddWidget<UITexture> (obj);
+			page.shader = Shader.Find ("Unlit/Transparent Colored");
+			page.mainTexture = myTexture2D;
+			page.MakePixelPerfect ();
+			Vector3 localScale = page.transform.localScale;
 			
 			// Pages are stretched to 778 units wide whatever their pixel size.
 			localScale.x =  778;
@@ -160,8 +160,8 @@ public class UIHelpHandler: UIBaseDialogHandler
 				obj.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
 			}
 			
-			test.transform.localScale = localScale;
-			uiTextureList.Add (test);
+			page.transform.localScale = localScale;
+			uiTextureList.Add (page);
 			
 			saveImg[key] = obj;
 		}

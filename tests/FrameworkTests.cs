@@ -14,7 +14,7 @@ namespace Tests
         public void StartLoadsTheSixTablesBeforeTheSceneIsBuiltFromThem()
         {
             ConfigManager.configString = null;
-            ConfigManager.configPayoutMethod = null;
+            ConfigManager.configPaymentMethod = null;
             ConfigManager.configLevel = null;
             ConfigManager.configPayoutRate = null;
             ConfigManager.configBonusPayout = null;
@@ -73,8 +73,8 @@ namespace Tests
         {
             Singleton<ConfigManager>.instance.Init();
             Assert.Empty(ConfigManager.configPayoutRate.GetAllObjectIDsByScene(7));
-            Assert.Null(ConfigManager.configPayoutMethod.GetPackByID("none"));
-            Assert.Equal(115, ConfigManager.configPayoutMethod.GetPackByID("type03").goldValue + ConfigManager.configPayoutMethod.GetPackByID("type03").goldBonus);
+            Assert.Null(ConfigManager.configPaymentMethod.GetPackByID("none"));
+            Assert.Equal(115, ConfigManager.configPaymentMethod.GetPackByID("type03").goldValue + ConfigManager.configPaymentMethod.GetPackByID("type03").goldBonus);
             Assert.Equal(1, ConfigManager.configStateGame.GetStateID(42).stateID);
             Assert.Equal(new[] { "help01", "help02", "help03" }, ConfigManager.configStateGame.GetStateID(1).GetListHelpName());
             Assert.Equal(1f, ConfigManager.configPayoutRate.GetAllObjectIDsByScene(1).Sum(r => r.percentObject), 3);
