@@ -41,7 +41,6 @@ public class ConfigBonusPayout : GConfigDataTable<ConfigBonusPayoutRecord>
 
     public int GetRandomCoefficient(int _sceneID, int _bonusID)
     {
-        int coefficient = 0;
         ConfigBonusPayoutRecord item = GetWinBonus(_sceneID, _bonusID);
         if (item != null)
         {

@@ -110,8 +110,7 @@ public class InAppBillingBinding : MonoBehaviour
     {
         Debug.Log("SG Receive request data:" + result);
         GUIMessageDialog.Show(null, result, "OnRequestData", SG.MessageBox.MessageBoxButtons.OK);
-        SGGiftDataInfo giftData = null;
-        giftData = SGGiftDataInfo.GetData(result);
+        SGGiftDataInfo giftData = SGGiftDataInfo.GetData(result);
         if(giftData!=null)
             SingletonMono<SGPlayerProfile>.instance.sgUserAllGiftData.AddGiftData(giftData);
 

@@ -107,7 +107,7 @@ public class MachineComponent : MonoBehaviour
         int numOfReel = SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 3 : 5;
         // The reel array must hold exactly 3 components in scene 100 and 5 elsewhere. Other code
         // indexes it by that count.
-        if (allReelsComp.Length != (SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 3 : 5))
+        if (allReelsComp.Length != numOfReel)
         {
             Debug.LogError("num of reel does not match!!!");
         }
@@ -448,7 +448,7 @@ public class MachineComponent : MonoBehaviour
                 if (!animObject.ContainsKey(key) && SingletonMono<SGPlayerController>.instance.objForGame.ContainsKey(imageName))
                 {
 
-                    GameObject go = Instantiate((UnityEngine.Object)SingletonMono<SGPlayerController>.instance.objForGame[imageName]) as GameObject;
+                    GameObject go = Instantiate(SingletonMono<SGPlayerController>.instance.objForGame[imageName]) as GameObject;
                     go.name = "AnimSlot" + slotIndex;
 
                     go.transform.parent = sprite.transform.parent;
@@ -756,15 +756,12 @@ public class MachineComponent : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             int[] resultByRow = new int[SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 3 : 5];
-            string numPrint = string.Empty;
-
             for (int j = 0; j < (SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 3 : 5); j++)
             {
                 // The logic returns data per reel, then per row. This turns it into per row, then
                 // per reel, so resultByLines[row][reel] matches the frame layout that CheckWin and
                 // the display code use.
                 resultByRow[j] = dataAllRes[j][i];
-                numPrint += resultByRow[j] + ",";
             }
 
             resultByLines[i] = resultByRow;
@@ -775,13 +772,13 @@ public class MachineComponent : MonoBehaviour
     {
         for (int i = 0; i < (SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 3 : 5); i++)
         {
-            int[] strip = new int[SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 10 : 10];
+            int[] strip = new int[10];
             int[] reelArr = machineModel.allReelsToSpin[i];
             int index = UnityEngine.Random.Range(0, reelArr.Length);
             // Each reel takes 10 consecutive symbols from a random start in its strip, wrapping to
             // the start. With a strip of 12 and a start of 8, it takes indices 8 to 11, then 0 to
             // 5.
-            for (int j = 0; j < (SingletonMono<SGPlayerController>.instance.CurrentScene == 100 ? 10 : 10); j++)
+            for (int j = 0; j < strip.Length; j++)
             {
                 strip[j] = reelArr[index];
                 index++;

@@ -134,8 +134,7 @@ public class MessageManager {
 		
 		try {
 			
-			object responseObject = JsonReader.Deserialize(dataStr, type);
-			return responseObject;
+			return JsonReader.Deserialize(dataStr, type);
 		}catch(Exception e)
 		{
 			Debug.LogWarning("Decode exception " + e.Message);

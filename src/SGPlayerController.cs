@@ -51,8 +51,7 @@ public class SGPlayerController : SingletonMono<SGPlayerController> {
                 Object origObj = Resources.Load(objPath);
                 if (origObj != null)
                 {
-                    GameObject orig = (GameObject)origObj;
-                    objForGame[nameObject] = orig;
+                    objForGame[nameObject] = (GameObject)origObj;
                 }
                 else if (i <= 3)
                 {
@@ -60,8 +59,7 @@ public class SGPlayerController : SingletonMono<SGPlayerController> {
                     origObj = Resources.Load(objPath);
                     if (origObj != null)
                     {
-                        GameObject orig = (GameObject)origObj;
-                        objForGame[nameObject] = orig;
+                        objForGame[nameObject] = (GameObject)origObj;
                     }
                 } 
             }

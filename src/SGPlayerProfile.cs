@@ -207,7 +207,7 @@ public class SGGiftDataInfo
             item = new SGGiftDataInfo();
             item.userName = node["userName"];
             item.userID = node["userID"];
-            item.giftType = node["giftType"]; ;
+            item.giftType = node["giftType"];
             item.content = node["content"];
             item.isReceive = bool.Parse(node["isReceive"]);
         }
@@ -223,8 +223,7 @@ public class SGGiftDataInfo
     {
         try
         {
-            SGGiftDataInfo item = DeserializeJSON(_json);
-            return item;
+            return DeserializeJSON(_json);
         }
         catch (Exception ex)
         {

@@ -221,7 +221,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
         // -1 means the timer ran out, so a start column 0..5 is picked at random.
         if (_start == -1)
         {
-            _start = SGUtil.rand.Next(6);
+            _start = SGUtil.rand.Next(NUMBER_ICON_MAX);
         }
 
 
