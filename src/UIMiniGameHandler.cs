@@ -25,13 +25,13 @@ public class UIMiniGameHandler : UIBaseDialogHandler
     private const int NUMBER_BOOMGIFT     = 2;
     private const int NUMBER_COINGIFT     = 3;
 
-    public UnityEngine.GameObject selectSprite;
-    public UnityEngine.GameObject linePrefab;
-    public UnityEngine.GameObject iconGrid;
-    public UnityEngine.GameObject giftGrid;
-    public UnityEngine.GameObject redLineContainer;
-    public UnityEngine.GameObject currentPatternObject;
-    public UnityEngine.GameObject patternList;
+    public GameObject selectSprite;
+    public GameObject linePrefab;
+    public GameObject iconGrid;
+    public GameObject giftGrid;
+    public GameObject redLineContainer;
+    public GameObject currentPatternObject;
+    public GameObject patternList;
 
     //label nếu không chọn sẽ random sau delta seconds	
     public UILabel timeLabel;
@@ -62,17 +62,17 @@ public class UIMiniGameHandler : UIBaseDialogHandler
     private float colorButton = MIN_ALPHA;
     private float timeButtonEffect = 0;
     public static string[] giftSpriteName = new string[]{ "boom", "s", "freespins" };
-    Dictionary<string, UnityEngine.Texture2D> saveImages = new Dictionary<string, Texture2D>();
+    Dictionary<string, Texture2D> saveImages = new Dictionary<string, Texture2D>();
     private void Start()
     {
         
     }
 
-    public override void InitTween(global::GUIDialogBase dialog)
+    public override void InitTween(GUIDialogBase dialog)
     {
         // A 1024x768 screen gives 1.333 and takes the smaller scale. A 16:9 screen gives 1.78 and
         // keeps the default.
-        float ratio = (float)UnityEngine.Screen.width / (float)UnityEngine.Screen.height;
+        float ratio = (float)Screen.width / (float)Screen.height;
         // Phát hiện màn hình iPad mini .
         if (ratio < 1.34f)
         {
@@ -80,7 +80,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
             var tween = dialog.gameObject.GetComponents<iTweenEvent>().Where((iTweenEvent tw) => { return tw.tweenName == "show"; }).FirstOrDefault();
             if (tween != null)
             {
-                tween.Values["scale"] = new UnityEngine.Vector3(0.9f, 0.9f, 0.9f);
+                tween.Values["scale"] = new Vector3(0.9f, 0.9f, 0.9f);
             }
         }
     }
@@ -180,7 +180,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
         this.timeLabel.enabled = true;
 
         this.selectSprite.SetActiveRecursively(true);
-        UnityEngine.Vector3 scale = this.selectSprite.transform.localScale;
+        Vector3 scale = this.selectSprite.transform.localScale;
         // Starts small so the ScaleLarge tween grows it. CompleteTweenLarge and CompleteTweenSmall
         // then swap tweens back and forth.
         scale.x = 0.7f; // prepare to animation
@@ -193,7 +193,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
         // Khởi tạo pattern item.
         for (int i = 0; i < count; ++i)
         {
-            UnityEngine.Transform tran = this.patternList.transform.GetChild(i);
+            Transform tran = this.patternList.transform.GetChild(i);
             // All patterns stay hidden until prepareRun shows the chosen one.
             tran.gameObject.SetActiveRecursively(false);
         }
@@ -272,7 +272,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
 
     private void updateButtonAlpha()
     {
-        this.timeButtonEffect += UnityEngine.Time.deltaTime;
+        this.timeButtonEffect += Time.deltaTime;
 
         // The icons blink every half second between the two levels.
         if ( this.timeButtonEffect > TIME_BUTTON_CHANGE)
@@ -307,7 +307,7 @@ public class UIMiniGameHandler : UIBaseDialogHandler
             if ( this.chooseTime < TIME_CHOOSE)
             {
                 this.updateButtonAlpha();
-                this.chooseTime += UnityEngine.Time.deltaTime;
+                this.chooseTime += Time.deltaTime;
                 // Truncates, so 0.3 s elapsed shows "4". "5" shows only from Init.
                 this.timeLabel.text = ((int)(TIME_CHOOSE - this.chooseTime)).ToString();
 
@@ -442,12 +442,12 @@ public class UIMiniGameHandler : UIBaseDialogHandler
 		SingletonMono<SGAudioManager>.instance.StopSound("General/bonus_win");
 		
 		MiniGameGift gift = this.gameLogic.getGiftObject();
-        UnityEngine.Debug.Log(gift.kind.ToString() + ", " + gift.value.ToString());
+        Debug.Log(gift.kind.ToString() + ", " + gift.value.ToString());
 
         // The dialog is hidden before the prize is credited.
         GuiManager.HidePanel(SingletonMono<GuiManager>.instance.guiMiniGameDialog);
         
-		MachineComponent machine = UnityEngine.GameObject.Find("UIMainGame").gameObject.GetComponentInChildren<MachineComponent>();
+		MachineComponent machine = GameObject.Find("UIMainGame").GetComponentInChildren<MachineComponent>();
 		
 		// Den day la Server da nhan lenh tra ve.
         if (gift.kind == MiniGameGift.MINIGAME_GIFT_KIND.FREE_SPIN && GameObject.Find("UIMainGame") != null)
