@@ -79,7 +79,7 @@ void Update ()
 	}
 	
 	public void onNextClick(){
-		inboxDialogHandler = inboxDialog.gameObject.GetComponent<UIInboxDialogHandler>();
+		inboxDialogHandler = inboxDialog.GetComponent<UIInboxDialogHandler>();
 		messageViewDialogHandler = messageDialog.GetComponent<UIInboxMessageHandler>();
 		messageViewDialogHandler.show(messageObj);
 		inboxDialogHandler.hide();

@@ -51,7 +51,7 @@ public class UIInboxMessageHandler : UIBaseDialogHandler
 			obj.transform.parent = this.uiGrid.transform;
 			obj.transform.localPosition = new Vector3(20,120,0);
 			obj.transform.localScale = Vector3.one;
-			obj.layer = uiGrid.gameObject.layer;
+			obj.layer = uiGrid.layer;
 			
 			this.imageContent = NGUITools.AddWidget<UITexture> (obj);
 			imageContent.shader = Shader.Find ("Unlit/Transparent Colored");
