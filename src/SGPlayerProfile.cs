@@ -32,7 +32,7 @@ public class SGProfileProperty
 	
 	public const string INDEX_BET = "index_bet";
 	
-	public const string HISHSCORE = "highscore";
+	public const string HIGHSCORE = "highscore";
 	
 	public const string IS_PA_TRACKING = "pa_tracking";
 	
@@ -56,7 +56,7 @@ public class SGProfileProperty
 
     public const string STAT_FIRST_PAY = "firstPay";
 
-    public const string STAT_FIRST_LOGIN_FACKBOOK = "firstLoginFace";
+    public const string STAT_FIRST_LOGIN_FACEBOOK = "firstLoginFace";
 
     public const string STAT_NEXT_TIME_COLLECT = "nextTimeCollect";
 
